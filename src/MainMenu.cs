@@ -260,6 +260,8 @@ public class MainMenu : MonoBehaviour
                 }
                 else
                 {
+                    notificationPanel.SetActive(true);
+                    failed.gameObject.SetActive(true);
                 }
                 break;
 
