@@ -148,8 +148,8 @@ public class MainMenu : MonoBehaviour
         switch (gormintName)
         {
             case "USA":
-                int c0 = 100;
-                if (score >= c0)
+                int usaPrice = 100;
+                if (score >= usaPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
@@ -157,7 +157,7 @@ public class MainMenu : MonoBehaviour
                     // reloads every flag from PlayerPrefs, or UpdateGormintData would still see
                     // the item as unowned. For example, with 250 coins, buying USA saves 150 under
                     // "Score" and sets "c0" to 1.
-                    score = score - c0;
+                    score = score - usaPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c0", 1);
                     ReadFromPref();
@@ -171,12 +171,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "UK":
-                int c1 = 500;
-                if (score >= c1)
+                int ukPrice = 500;
+                if (score >= ukPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c1;
+                    score = score - ukPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c1", 1);
                     ReadFromPref();
@@ -190,12 +190,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "JAPAN":
-                int c2 = 1000;
-                if (score >= c2)
+                int japanPrice = 1000;
+                if (score >= japanPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c2;
+                    score = score - japanPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c2", 1);
                     ReadFromPref();
@@ -209,12 +209,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "CHAINA":
-                int c3 = 5000;
-                if (score >= c3)
+                int chinaPrice = 5000;
+                if (score >= chinaPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c3;
+                    score = score - chinaPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c3", 1);
                     ReadFromPref();
@@ -228,12 +228,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "RUSSIA":
-                int c4 = 10000;
-                if (score >= c4)
+                int russiaPrice = 10000;
+                if (score >= russiaPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c4;
+                    score = score - russiaPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c4", 1);
                     ReadFromPref();
@@ -247,12 +247,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "GERMANY":
-                int c5 = 50000;
-                if (score >= c5)
+                int germanyPrice = 50000;
+                if (score >= germanyPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c5;
+                    score = score - germanyPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c5", 1);
                     ReadFromPref();
@@ -266,12 +266,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "FRANCE":
-                int c6 = 100000;
-                if (score >= c6)
+                int francePrice = 100000;
+                if (score >= francePrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c6;
+                    score = score - francePrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c6", 1);
                     ReadFromPref();
@@ -285,12 +285,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "CANADA":
-                int c7 = 1000000;
-                if (score >= c7)
+                int canadaPrice = 1000000;
+                if (score >= canadaPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c7;
+                    score = score - canadaPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c7", 1);
                     ReadFromPref();
@@ -304,12 +304,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "PAK":
-                int c8 = 10000000;
-                if (score >= c8)
+                int pakPrice = 10000000;
+                if (score >= pakPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c8;
+                    score = score - pakPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c8", 1);
                     ReadFromPref();
@@ -323,12 +323,12 @@ public class MainMenu : MonoBehaviour
                 break;
 
             case "INDIA":
-                int c9 = 10000000;
-                if (score >= c9)
+                int indiaPrice = 10000000;
+                if (score >= indiaPrice)
                 {
                     notificationPanel.SetActive(true);
                     success.gameObject.SetActive(true);
-                    score = score - c9;
+                    score = score - indiaPrice;
                     PlayerPrefs.SetInt("Score", score);
                     PlayerPrefs.SetInt("c9", 1);
                     ReadFromPref();
