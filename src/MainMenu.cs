@@ -511,9 +511,9 @@ public class MainMenu : MonoBehaviour
     /// <summary>
     /// Keys other than these four do nothing.
     /// </summary>
-    public void GoToURL(string index)
+    public void GoToURL(string siteName)
     {
-        switch(index)
+        switch(siteName)
         {
             case "YT":
                 Application.OpenURL("https://www.youtube.com/channel/examplestudio");
